@@ -1,6 +1,6 @@
 namespace DuckerLibrary
 {
-    using DuckerLibrary.Functions;
+    using Functions;
     using NAudio.CoreAudioApi;
     using System.Collections.Generic;
 

@@ -1,6 +1,6 @@
 namespace DuckerLibrary
 {
-    using DuckerLibrary.Functions;
+    using Functions;
     using NAudio.CoreAudioApi;
     using NAudio.CoreAudioApi.Interfaces;
     using System;
@@ -127,6 +127,10 @@ namespace DuckerLibrary
         {
             try
             {
+                if (_asc != null)
+                {
+                    _asc.UnRegisterEventClient(_aseh);
+                }
             }
             catch (Exception ex)
             {

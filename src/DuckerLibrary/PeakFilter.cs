@@ -177,10 +177,29 @@ namespace DuckerLibrary
             return 0;
         }
 
+        /// <summary>
+        /// Tells whether the fed-back outputs die away: every root of
+        /// z^N + m·a[0]·z^(N−1) + … + m·a[N−1] lies strictly inside the unit circle, found by the
+        /// Schur–Cohn step-down test. All-zero output coefficients are stable.
+        /// </summary>
         public bool isStable()
         {
-
-            return false;
+            double[] a = _outputCoefficients.Select(c => (double)c * _multiplier).ToArray();
+            for (int i = a.Length; i > 0; i--)
+            {
+                double k = a[i - 1];
+                if (Math.Abs(k) >= 1)
+                {
+                    return false;
+                }
+                double[] lower = new double[i - 1];
+                for (int j = 0; j < i - 1; j++)
+                {
+                    lower[j] = (a[j] - k * a[i - 2 - j]) / (1 - k * k);
+                }
+                a = lower;
+            }
+            return true;
         }
     }
 }

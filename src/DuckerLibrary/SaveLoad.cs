@@ -19,6 +19,27 @@ namespace DuckerLibrary
         /// <param name="mic">The mic.</param>
         public static void Save(string path, List<DuckerASC> sessions, Microphone mic)
         {
+            List<TemplateDASC> templates = Templates(sessions, mic);
+            try
+            {
+                string output = JsonConvert.SerializeObject(templates);
+                // Overwrites any existing file without asking; failures are only logged.
+                File.WriteAllText(path, output);
+                Logger.Log.AddEntry("Save success");
+            }
+            catch (Exception e)
+            {
+                Logger.Log.AddEntry("Save error: " + e.Message);
+            }
+        }
+
+        /// <summary>
+        /// The templates of the current triggers and targets.
+        /// </summary>
+        /// <param name="sessions">The sessions being saved.</param>
+        /// <param name="mic">The mic.</param>
+        public static List<TemplateDASC> Templates(List<DuckerASC> sessions, Microphone mic)
+        {
             List<TemplateDASC> templates = new List<TemplateDASC>();
             // The microphone is saved only if it is a trigger; sessions are saved if they are a
             // trigger or a target.
@@ -33,17 +54,7 @@ namespace DuckerLibrary
                     templates.Add(sessions[n].GetTemplate());
                 }
             }
-            try
-            {
-                string output = JsonConvert.SerializeObject(templates);
-                // Overwrites any existing file without asking; failures are only logged.
-                File.WriteAllText(path, output);
-                Logger.Log.AddEntry("Save success");
-            }
-            catch (Exception e)
-            {
-                Logger.Log.AddEntry("Save error: " + e.Message);
-            }
+            return templates;
         }
 
         /// <summary>

@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.Serialization.Json;
-using CoreAudioApi;
+using NAudio.CoreAudioApi;
 using Functions;
 using System.Windows.Forms;
 
