@@ -20,7 +20,12 @@ namespace UserControls
         /// blue, 3 blended green/yellow/red gradient. Any other value draws no fill. Style 2 also
         /// draws no peak marker.
         /// </summary>
-        public int Type { get { return type; } set { type = value; } }
+        public BarType Type { get { return (BarType)type; } set { type = (int)value; } }
+        /// <summary>
+        /// The fill styles by name: Normal the bands (0), NormalTarget the solid fill (2),
+        /// Threshold the blended gradient (3).
+        /// </summary>
+        public enum BarType { Normal = 0, NormalTarget = 2, Threshold = 3 }
         /// <summary>
         /// Peak marker position as a fraction of the width. It decays between Draw calls.
         /// </summary>
@@ -428,17 +433,18 @@ namespace UserControls
         }
         /// <summary>
         /// Draw works in control pixels, so the bitmap, its Graphics and both gradients must follow
-        /// the size. The bitmap is made before its Graphics.
+        /// the size. The bitmap is made before its Graphics. Auto-scaling can resize the bar inside
+        /// InitializeComponent, before the constructor has made them.
         /// </summary>
         private void PeakBar_Resize(object sender, EventArgs e)
         {
             this.pictureBox1.Width = this.Width;
             this.pictureBox1.Height = this.Height;
             this.b = new Bitmap(this.Width, this.Height);
-            this.g.Dispose();
+            this.g?.Dispose();
             this.g = Graphics.FromImage(b);
-            this._gradientBrush.Dispose();
-            this._tripleGradientBrush.Dispose();
+            this._gradientBrush?.Dispose();
+            this._tripleGradientBrush?.Dispose();
             this.ResetGradientBrushes();
         }
         private void pictureBox1_MouseLeave(object sender, EventArgs e)
