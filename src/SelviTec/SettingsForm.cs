@@ -27,6 +27,10 @@ namespace SelviTec
         private void ApplyButton_MouseClick(object sender, MouseEventArgs e) {
             DialogResult = DialogResult.OK;
             this.SaveChanges();
+            if (ApplyChanges != null)
+            {
+                ApplyChanges(this);
+            }
         }
 
         private void CancelButton_Click(object sender, EventArgs e)
