@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
+using System.Windows.Forms;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -28,6 +29,7 @@ namespace SelviTec.Tests
         {
             Process process = Process.Start(new ProcessStartInfo(file, arguments) { UseShellExecute = false });
             this.processes.Add(process);
+            WaitFor(() => Process.GetProcessById(process.Id).ProcessName == file);
             return process.Id;
         }
 
@@ -45,6 +47,7 @@ namespace SelviTec.Tests
             Stopwatch watch = Stopwatch.StartNew();
             while (!condition() && watch.ElapsedMilliseconds < 10000)
             {
+                Application.DoEvents();
                 Thread.Sleep(20);
             }
             Assert.True(condition());
