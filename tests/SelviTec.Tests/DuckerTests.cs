@@ -11,25 +11,35 @@ namespace SelviTec.Tests
     /// </summary>
     public class DuckerTests
     {
+        /// <summary>
+        /// A Ducker over a trigger session and a target session, each line's peak and volume
+        /// given.
+        /// </summary>
+        private static Ducker Pair(StandIn audio, string trigger, string target, out DuckerASC triggerSession, out DuckerASC targetSession)
+        {
+            int triggerPid = audio.Start("sleep", "60");
+            int targetPid = audio.Start("tail", "-f /dev/null");
+            audio.Write(triggerPid + " " + trigger, targetPid + " " + target);
+            Ducker ducker = new Ducker();
+            triggerSession = ducker.AudioSessions.Single(s => s.ProcessID == triggerPid);
+            targetSession = ducker.AudioSessions.Single(s => s.ProcessID == targetPid);
+            triggerSession.Trigger = true;
+            targetSession.Target = true;
+            return ducker;
+        }
+
         [Fact]
         public void TriggerDucksTargetAndItFadesBackAfterTheCurve()
         {
             using (StandIn audio = new StandIn())
             {
-                int triggerPid = audio.Start("sleep", "60");
-                int targetPid = audio.Start("tail", "-f /dev/null");
-                audio.Write(triggerPid + " 0.9", targetPid + " 0.5 0.8");
-                Ducker ducker = new Ducker();
-                DuckerASC trigger = ducker.AudioSessions.Single(s => s.ProcessID == triggerPid);
-                DuckerASC target = ducker.AudioSessions.Single(s => s.ProcessID == targetPid);
-                trigger.Trigger = true;
+                Ducker ducker = Pair(audio, "0.9", "0.5 0.8", out DuckerASC trigger, out DuckerASC target);
                 trigger.Function.Length = 300;
-                target.Target = true;
 
                 ducker.Tick(50);
                 Assert.Equal(0.1f * 0.8f, target.Volume, 3);
 
-                audio.Write(triggerPid + " 0", targetPid + " 0.5 0.8");
+                audio.Write(trigger.ProcessID + " 0", target.ProcessID + " 0.5 0.8");
                 StandIn.WaitFor(() => { ducker.Tick(50); return target.Volume == 0.8f; });
             }
         }
@@ -39,14 +49,7 @@ namespace SelviTec.Tests
         {
             using (StandIn audio = new StandIn())
             {
-                int triggerPid = audio.Start("sleep", "60");
-                int targetPid = audio.Start("tail", "-f /dev/null");
-                audio.Write(triggerPid + " 0.4", targetPid + " 0.5");
-                Ducker ducker = new Ducker();
-                DuckerASC trigger = ducker.AudioSessions.Single(s => s.ProcessID == triggerPid);
-                DuckerASC target = ducker.AudioSessions.Single(s => s.ProcessID == targetPid);
-                trigger.Trigger = true;
-                target.Target = true;
+                Ducker ducker = Pair(audio, "0.4", "0.5", out DuckerASC trigger, out DuckerASC target);
                 ducker.Tick(50);
                 Assert.Equal(1f, target.Volume);
 
@@ -90,14 +93,7 @@ namespace SelviTec.Tests
         {
             using (StandIn audio = new StandIn())
             {
-                int triggerPid = audio.Start("sleep", "60");
-                int targetPid = audio.Start("tail", "-f /dev/null");
-                audio.Write(triggerPid + " 0.9", targetPid + " 0.5");
-                Ducker ducker = new Ducker();
-                DuckerASC trigger = ducker.AudioSessions.Single(s => s.ProcessID == triggerPid);
-                DuckerASC target = ducker.AudioSessions.Single(s => s.ProcessID == targetPid);
-                trigger.Trigger = true;
-                target.Target = true;
+                Ducker ducker = Pair(audio, "0.9", "0.5", out DuckerASC trigger, out DuckerASC target);
                 target.MinVolume = 0.3f;
                 target.MaxVolume = 0.6f;
                 Assert.Equal(0.6f, target.Volume);
@@ -116,7 +112,6 @@ namespace SelviTec.Tests
                 audio.Write(pid + " 0.5 0.5");
                 Ducker ducker = new Ducker();
                 DuckerASC session = ducker.AudioSessions.Single();
-                session.Volume = 0.2f;
                 DuckerASC closed = null;
                 ducker.ProcessClosed += s => closed = s;
 
