@@ -172,30 +172,25 @@ namespace SelviTec
         }
 
         /// <summary>
-        /// Stores the templates under the name; a repeat of a stored template is refused, naming
+        /// Stores the templates under the name and tells whether it did; a repeat is refused, naming
         /// the template that holds them.
         /// </summary>
-        private void AddTemplate(string name, List<TemplateDASC> templates, bool apply)
+        private bool AddTemplate(string name, List<TemplateDASC> templates)
         {
             if (this.settings.AddTemplate(name, templates))
             {
                 SaveLoad.SaveSettings(this.folder, SettingsFile, this.settings, true);
                 this.RefreshTemplateNames();
                 this.statusLabel.Text = "Template " + name + " saved.";
-                if (apply)
-                {
-                    this.ApplyTemplate(name);
-                }
+                return true;
             }
-            else
-            {
-                this.statusLabel.Text = "Template " + this.settings.TemplateName(templates) + " already holds these.";
-            }
+            this.statusLabel.Text = "Template " + this.settings.TemplateName(templates) + " already holds these.";
+            return false;
         }
 
         private void saveTemplateButton_Click(object sender, EventArgs e)
         {
-            this.AddTemplate(this.templateComboBox.Text, SaveLoad.Templates(this.ducker.AudioSessions, this.ducker.Mic), false);
+            this.AddTemplate(this.templateComboBox.Text, SaveLoad.Templates(this.ducker.AudioSessions, this.ducker.Mic));
         }
 
         internal void ExportTemplate(string path)
@@ -205,7 +200,11 @@ namespace SelviTec
 
         internal void ImportTemplate(string path)
         {
-            this.AddTemplate(Path.GetFileNameWithoutExtension(path), SaveLoad.Load(path), true);
+            string name = Path.GetFileNameWithoutExtension(path);
+            if (this.AddTemplate(name, SaveLoad.Load(path)))
+            {
+                this.ApplyTemplate(name);
+            }
         }
 
         private void exportButton_Click(object sender, EventArgs e)

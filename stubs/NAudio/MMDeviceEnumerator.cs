@@ -1,5 +1,4 @@
 // Stand-in for NAudio's MMDeviceEnumerator: the devices of the audio file that AudioSystem reads.
-using System.Collections.Generic;
 using NAudio.CoreAudioApi.Interfaces;
 
 namespace NAudio.CoreAudioApi
@@ -10,7 +9,6 @@ namespace NAudio.CoreAudioApi
     public class MMDeviceEnumerator
     {
         private readonly AudioSystem system = new AudioSystem();
-        private readonly List<IMMNotificationClient> clients = new List<IMMNotificationClient>();
         private MMDevice render;
         private MMDevice capture;
 
@@ -27,14 +25,15 @@ namespace NAudio.CoreAudioApi
             return this.render ?? (this.render = new MMDevice(DataFlow.Render, "{0.0.0.00000000}", "Speakers", null, new AudioSessionManager(this.system)));
         }
 
+        /// <summary>
+        /// The audio file has no device changes to tell, so no client is ever called.
+        /// </summary>
         public void RegisterEndpointNotificationCallback(IMMNotificationClient client)
         {
-            this.clients.Add(client);
         }
 
         public void UnregisterEndpointNotificationCallback(IMMNotificationClient client)
         {
-            this.clients.Remove(client);
         }
     }
 }
