@@ -35,7 +35,7 @@ namespace SelviTec
 
         private void CancelButton_Click(object sender, EventArgs e)
         {
-            this.Hide();
+            this.Close();
         }
 
         private void SetMenuItems() {

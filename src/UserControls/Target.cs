@@ -57,6 +57,10 @@ namespace UserControls
             pictureBoxWI1.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
 
             SetPicture();
+
+            // Auto-scaling inside InitializeComponent moves the buttons after the row's own
+            // Resize; lay the row out again, as its list may give it that same width.
+            Target_Resize(this, EventArgs.Empty);
         }
 
         private void SetPicture()

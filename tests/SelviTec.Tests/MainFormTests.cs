@@ -110,6 +110,11 @@ namespace SelviTec.Tests
                     DuckerASC target = (DuckerASC)Make(form, "tail", "targetButton");
                     Make(form, "tail", "triggerButton");
                     Assert.True(trigger.Trigger && target.Target);
+                    Control row = Child<TargetList>(form, "targetList")._controlList[0];
+                    foreach (string button in new[] { "onOffButton1", "closeButton1" })
+                    {
+                        Assert.True(row.ClientRectangle.Contains(Child<Control>(row, button).Bounds), button);
+                    }
                     Assert.Equal(2, Child<TriggerList>(form, "triggerList")._controlList.Count);
 
                     StandIn.WaitFor(() => target.Volume < 0.2f);
@@ -205,6 +210,7 @@ namespace SelviTec.Tests
                         Click(list.ParentForm, "CancelButton");
                     }, () => Click(form, "settingsButton"));
                     Assert.Equal(2, templates.Items.Count);
+                    Assert.True(form.Enabled);
 
                     OnDialog<SettingsForm>(form, dialog =>
                     {
