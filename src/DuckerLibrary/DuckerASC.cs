@@ -110,6 +110,7 @@ namespace DuckerLibrary
         {
             Logger.Log.AddEntry(this.Name + " process exited.");
             p.Exited -= P_Exited;
+            p.Dispose();
             if (ProcessClosed != null) { ProcessClosed(this); }
             try
             {
@@ -245,8 +246,8 @@ namespace DuckerLibrary
             {
                 return this._filter;
             }
-            // The setter copies coefficients into the current filter; the incoming arrays must not
-            // be longer than the current ones or CopyTo throws. A null value is ignored.
+            // The setter gives the current filter copies of the coefficients, so it does not share
+            // the caller's arrays. A null value is ignored.
             set => setFilter(value);
         }
 
@@ -257,8 +258,8 @@ namespace DuckerLibrary
                 return;
             } else
             {
-                f.InputCoefficients.CopyTo(this._filter.InputCoefficients, 0);
-                f.OutputCoefficients.CopyTo(this._filter.OutputCoefficients, 0);
+                this._filter.InputCoefficients = (float[])f.InputCoefficients.Clone();
+                this._filter.OutputCoefficients = (float[])f.OutputCoefficients.Clone();
                 this._filter.Multiplier = f.Multiplier;
                 return;
             }
@@ -518,7 +519,7 @@ namespace DuckerLibrary
             set
             {
                 this._minVol = value;
-                this.Volume = Limit(this._levelCur);
+                this.Volume = this._levelCur = Limit(this._levelCur);
             }
         }
 
@@ -531,7 +532,7 @@ namespace DuckerLibrary
             set
             {
                 this._maxVol = value;
-                this.Volume = Limit(this._levelCur);
+                this.Volume = this._levelCur = Limit(this._levelCur);
             }
         }
 

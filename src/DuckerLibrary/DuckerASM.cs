@@ -136,7 +136,10 @@ namespace DuckerLibrary
         {
             // The entry is removed before the event is raised, so handlers already see the list
             // without the closed session.
-            _ascList.Remove(dasc);
+            lock (_ascList)
+            {
+                _ascList.Remove(dasc);
+            }
             if (ProcessClosed != null)
             {
                 ProcessClosed(dasc);
@@ -192,30 +195,33 @@ namespace DuckerLibrary
                     functionList.Add(_microphone.Function);
                 }
             }
-            for (int n = 0; n < _ascList.Count; n++)
+            // A closed process removes its entry from another thread; the lock keeps that
+            // removal out of the passes below.
+            lock (_ascList)
             {
-                _ascList[n].PeakLogic();
-                // CheckInterrupt runs every tick, before the trigger test, and can raise
-                // ProcessClosed, which removes the entry from _ascList while this loop is still
-                // indexing it.
-                _ascList[n].CheckInterrupt();
-                if (_ascList[n].TriggerThresholdExeeded() && _ascList[n].Trigger && _ascList[n].TriggerOn)
+                for (int n = 0; n < _ascList.Count; n++)
                 {
-                    functionList.Add(_ascList[n].Function);
+                    _ascList[n].PeakLogic();
+                    // CheckInterrupt runs every tick, before the trigger test.
+                    _ascList[n].CheckInterrupt();
+                    if (_ascList[n].TriggerThresholdExeeded() && _ascList[n].Trigger && _ascList[n].TriggerOn)
+                    {
+                        functionList.Add(_ascList[n].Function);
+                    }
                 }
-            }
-            // Ducking or fading in every current session with respect to current trigger conditions.
-            for (int n = 0; n < _ascList.Count; n++)
-            {
-                // Every session receives the full list of active functions, so one session can be
-                // ducked by several triggers in the same tick.
-                _ascList[n].Duck(functionList);
-            }
-            for (int n = 0; n < _ascList.Count; n++)
-            {
-                // Fade-in runs in its own pass after every session has been ducked, so no session
-                // fades in before all ducking for the tick is done.
-                _ascList[n].FadeIn();
+                // Ducking or fading in every current session with respect to current trigger conditions.
+                for (int n = 0; n < _ascList.Count; n++)
+                {
+                    // Every session receives the full list of active functions, so one session can be
+                    // ducked by several triggers in the same tick.
+                    _ascList[n].Duck(functionList);
+                }
+                for (int n = 0; n < _ascList.Count; n++)
+                {
+                    // Fade-in runs in its own pass after every session has been ducked, so no session
+                    // fades in before all ducking for the tick is done.
+                    _ascList[n].FadeIn();
+                }
             }
         }
 
@@ -249,12 +255,15 @@ namespace DuckerLibrary
                 _microphone.Function = set.TriggerDuckFunction;
                 _microphone.PeakFunction = set.TriggerPeakFunction;
             }
-            for (int n = 0; n < _ascList.Count; n++)
+            lock (_ascList)
             {
-                _ascList[n].Trigger = false;
-                _ascList[n].PeakFunction = set.TriggerPeakFunction;
-                _ascList[n].Function = set.TriggerDuckFunction;
-                _ascList[n].Filter = set.TriggerPeakFilter;
+                for (int n = 0; n < _ascList.Count; n++)
+                {
+                    _ascList[n].Trigger = false;
+                    _ascList[n].PeakFunction = set.TriggerPeakFunction;
+                    _ascList[n].Function = set.TriggerDuckFunction;
+                    _ascList[n].Filter = set.TriggerPeakFilter;
+                }
             }
         }
 
@@ -270,16 +279,19 @@ namespace DuckerLibrary
             {
                 _microphone.LoadSettings(micTemplate);
             }
-            for(int n = 0; n < _ascList.Count; n++)
+            lock (_ascList)
             {
-                // Sessions are matched by session identifier, and the first matching template wins
-                // if identifiers repeat.
-                if (settings.Any(a => a.SessionIdentifier == _ascList[n].ASC.GetSessionIdentifier))
+                for(int n = 0; n < _ascList.Count; n++)
                 {
-                    TemplateDASC tempDASC = settings.Where(a => a.SessionIdentifier == _ascList[n].ASC.GetSessionIdentifier).FirstOrDefault();
-                    if (tempDASC != null)
+                    // Sessions are matched by session identifier, and the first matching template wins
+                    // if identifiers repeat.
+                    if (settings.Any(a => a.SessionIdentifier == _ascList[n].ASC.GetSessionIdentifier))
                     {
-                        _ascList[n].LoadSettings(tempDASC);
+                        TemplateDASC tempDASC = settings.Where(a => a.SessionIdentifier == _ascList[n].ASC.GetSessionIdentifier).FirstOrDefault();
+                        if (tempDASC != null)
+                        {
+                            _ascList[n].LoadSettings(tempDASC);
+                        }
                     }
                 }
             }
@@ -292,9 +304,12 @@ namespace DuckerLibrary
         /// </summary>
         public void ReturnVolumes()
         {
-            for (int n = 0; n < _ascList.Count; n++)
+            lock (_ascList)
             {
-                _ascList[n].ReturnOriginalVolume();
+                for (int n = 0; n < _ascList.Count; n++)
+                {
+                    _ascList[n].ReturnOriginalVolume();
+                }
             }
         }
 
@@ -382,9 +397,16 @@ namespace DuckerLibrary
         {
             // Each session releases its own notifications before the device callback is removed
             // from the enumerator.
-            for (int n = 0; n < _ascList.Count; n++)
+            lock (_ascList)
             {
-                _ascList[n].Unregister();
+                for (int n = 0; n < _ascList.Count; n++)
+                {
+                    _ascList[n].Unregister();
+                }
+            }
+            if (_playback != null)
+            {
+                _playback.AudioSessionManager.OnSessionCreated -= AudioSessionManager_OnSessionCreated;
             }
             _enum.UnregisterEndpointNotificationCallback(_notificationClient);
         }

@@ -220,8 +220,7 @@ namespace DuckerLibrary
         {
             get
             {
-                // Reads the device's property store by index, not by a property key.
-                return _microphone.Properties.GetValue(1).Value.ToString();
+                return _microphone.FriendlyName;
             }
         }
 
@@ -251,10 +250,10 @@ namespace DuckerLibrary
         {
             if (f != null)
             {
-                // CopyTo writes into the current arrays and throws if the incoming arrays are
-                // longer; the lengths of the current history buffers are kept.
-                f.InputCoefficients.CopyTo(_filter.InputCoefficients, 0);
-                f.OutputCoefficients.CopyTo(_filter.OutputCoefficients, 0);
+                // Copies of the arrays, so the filter shares none with the caller; its histories
+                // are reset to the new lengths.
+                _filter.InputCoefficients = (float[])f.InputCoefficients.Clone();
+                _filter.OutputCoefficients = (float[])f.OutputCoefficients.Clone();
                 _filter.Multiplier = f.Multiplier;
             }
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Runtime.Serialization.Json;
 using NAudio.CoreAudioApi;
 using Functions;
@@ -144,9 +145,8 @@ namespace DuckerLibrary {
                 return false;
             }
             foreach (var prop in GetType().GetProperties()) {
-                // Object.Equals on the float[] coefficient properties compares references, so two
-                // templates holding equal but separate arrays count as unequal.
-                if (!Object.Equals(prop.GetValue(this), prop.GetValue(other))) {
+                // The float[] coefficient properties are compared element by element.
+                if (!StructuralComparisons.StructuralEqualityComparer.Equals(prop.GetValue(this), prop.GetValue(other))) {
                     Logger.Log.AddEntry("Inequality: " + prop.Name + ", " + prop.GetValue(this) + " != " + prop.GetValue(other));
                     return false;
                 }
@@ -156,15 +156,15 @@ namespace DuckerLibrary {
         }
 
         /// <summary>
-        /// Combines each property's hash with the usual 17/31 scheme. Arrays add their reference
-        /// hash, so this agrees with Equals. unchecked lets the product wrap.
+        /// Combines each property's hash with the usual 17/31 scheme. Arrays add the hash of their
+        /// elements, so this agrees with Equals. unchecked lets the product wrap.
         /// </summary>
         public override int GetHashCode() {
             unchecked {
                 int hash = 17;
                 foreach (var prop in GetType().GetProperties()) {
                     object value = prop.GetValue(this);
-                    hash = hash * 31 + (value == null ? 0 : value.GetHashCode());
+                    hash = hash * 31 + StructuralComparisons.StructuralEqualityComparer.GetHashCode(value);
                 }
                 return hash;
             }

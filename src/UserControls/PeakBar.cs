@@ -135,6 +135,7 @@ namespace UserControls
             this.volumeBrush.Dispose();
             this.back.Dispose();
             this.limitBrush.Dispose();
+            this.limitMouseOverBrush.Dispose();
             this.maxValBrush.Dispose();
             this.thresholdBrush.Dispose();
 
@@ -434,15 +435,23 @@ namespace UserControls
         /// <summary>
         /// Draw works in control pixels, so the bitmap, its Graphics and both gradients must follow
         /// the size. The bitmap is made before its Graphics. Auto-scaling can resize the bar inside
-        /// InitializeComponent, before the constructor has made them.
+        /// InitializeComponent, before the constructor has made them. An empty size, as in a
+        /// minimized window, keeps the last ones, since neither can be made for it.
         /// </summary>
         private void PeakBar_Resize(object sender, EventArgs e)
         {
             this.pictureBox1.Width = this.Width;
             this.pictureBox1.Height = this.Height;
-            this.b = new Bitmap(this.Width, this.Height);
+            if (this.Width == 0 || this.Height == 0)
+            {
+                return;
+            }
             this.g?.Dispose();
+            this.pictureBox1.Image = null;
+            this.b?.Dispose();
+            this.b = new Bitmap(this.Width, this.Height);
             this.g = Graphics.FromImage(b);
+            this.g.SmoothingMode = SmoothingMode.AntiAlias;
             this._gradientBrush?.Dispose();
             this._tripleGradientBrush?.Dispose();
             this.ResetGradientBrushes();

@@ -43,7 +43,7 @@ namespace UserControls
         /// <summary>
         /// Sets both the current and the restore value, then redraws. Changed is not raised here.
         /// </summary>
-        public int Value { get { return _value; } set { this._value = value; this._setValue = value; this.CalculateAngle(); this.Draw(); } }
+        public int Value { get { return _value; } set { this._value = value; this._setValue = value; this.CalculateAngle(); this.Draw(); this.Invalidate(); } }
 
         /// <summary>
         /// Used with WM_SETREDRAW (11) to pause and resume repainting of pictureBox2.

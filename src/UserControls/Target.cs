@@ -65,27 +65,27 @@ namespace UserControls
 
         private void SetPicture()
         {
-            // GetProcessById throws if the process has already exited, and that call sits outside
-            // the try below.
-            using (Process p = Process.GetProcessById(_asc.ProcessID))
+            try
             {
-                try
+                // GetProcessById throws if the process has already exited, and reading MainModule
+                // can throw for processes that cannot be inspected; the catch then shows the
+                // speaker image.
+                using (Process p = Process.GetProcessById(_asc.ProcessID))
                 {
-                    // Reading MainModule can throw for processes that cannot be inspected; the
-                    // catch then shows the speaker image.
                     Icon sIcon = Icon.ExtractAssociatedIcon(p.MainModule.FileName);
 
                     if (sIcon != null)
                     {
                         pictureBoxWI1.Image = sIcon.ToBitmap();
+                        sIcon.Dispose();
                     }
                 }
-                catch (Exception ex)
-                {
-                    pictureBoxWI1.Image = global::UserControls.Properties.Resources.speaker;
+            }
+            catch (Exception ex)
+            {
+                pictureBoxWI1.Image = global::UserControls.Properties.Resources.speaker;
 
-                    Logger.Log.AddEntry("Target icon error: " + ex.Message);
-                }
+                Logger.Log.AddEntry("Target icon error: " + ex.Message);
             }
         }
 
@@ -137,29 +137,31 @@ namespace UserControls
             if (Removed != null)
             {
                 _asc.Target = false;
+                _asc.ProcessClosed -= new DuckerASC.ProcessClosedEventHandler(_asc_ProcessClosed);
+                _asc.MinMaxChanged -= new DuckerASC.MinMaxChangedEventHandler(_asc_MinMaxChanged);
                 Removed(this);
             }
         }
 
         /// <summary>
-        /// May arrive on a non-UI thread; Removed is raised first so the list drops the row, then
-        /// disposal is marshalled to the UI thread.
+        /// May arrive on a non-UI thread and is marshalled to the UI thread, where Removed is raised
+        /// first so the list drops the row, then the row is disposed.
         /// </summary>
         void _asc_ProcessClosed(DuckerASC dasc)
         {
-            if (Removed != null)
-            {
-                Removed(this);
-            }
-
             if (InvokeRequired)
             {
                 this.Invoke((MethodInvoker)delegate
                 {
-                    this.Dispose();
+                    this._asc_ProcessClosed(dasc);
                 });
 
                 return;
+            }
+
+            if (Removed != null)
+            {
+                Removed(this);
             }
 
             this.Dispose();

@@ -22,7 +22,7 @@ namespace UserControls
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.Name = "TargetList";
-            this.ScrollBarVisible = true;
+            this.ScrollBarVisible = false;
             this.ResumeLayout(false);
         }
     }

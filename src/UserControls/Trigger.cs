@@ -72,24 +72,24 @@ namespace UserControls
         }
 
         /// <summary>
-        /// May arrive on a non-UI thread; the list removes the row through Removed before disposal
-        /// is marshalled to the UI thread.
+        /// May arrive on a non-UI thread and is marshalled to the UI thread, where the list removes
+        /// the row through Removed before the row is disposed.
         /// </summary>
         void _asc_ProcessClosed(DuckerASC dasc)
         {
-            if (Removed != null)
-            {
-                Removed(this);
-            }
-
             if (InvokeRequired)
             {
                 this.Invoke((MethodInvoker)delegate
                 {
-                    this.Dispose();
+                    this._asc_ProcessClosed(dasc);
                 });
 
                 return;
+            }
+
+            if (Removed != null)
+            {
+                Removed(this);
             }
 
             this.Dispose();
@@ -97,25 +97,27 @@ namespace UserControls
 
         private void SetPicture()
         {
-            // GetProcessById throws if the process has already exited, and that call sits outside
-            // the try below.
-            using (Process p = Process.GetProcessById(_asc.ProcessID))
+            try
             {
-                try
+                // GetProcessById throws if the process has already exited, and reading MainModule
+                // can throw for processes that cannot be inspected; the catch then shows the
+                // speaker image.
+                using (Process p = Process.GetProcessById(_asc.ProcessID))
                 {
                     Icon sIcon = Icon.ExtractAssociatedIcon(p.MainModule.FileName);
 
                     if (sIcon != null)
                     {
                         pictureBoxWI1.Image = sIcon.ToBitmap();
+                        sIcon.Dispose();
                     }
                 }
-                catch (Exception ex)
-                {
-                    pictureBoxWI1.Image = global::UserControls.Properties.Resources.speaker;
+            }
+            catch (Exception ex)
+            {
+                pictureBoxWI1.Image = global::UserControls.Properties.Resources.speaker;
 
-                    Logger.Log.AddEntry("Trigger icon error: " + ex.Message);
-                }
+                Logger.Log.AddEntry("Trigger icon error: " + ex.Message);
             }
         }
 
@@ -138,7 +140,10 @@ namespace UserControls
             if (Removed != null)
             {
                 if (_asc != null)
+                {
                     _asc.Trigger = false;
+                    _asc.ProcessClosed -= new DuckerASC.ProcessClosedEventHandler(_asc_ProcessClosed);
+                }
                     else
 
                 if (_mic != null)

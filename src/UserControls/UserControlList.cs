@@ -200,7 +200,7 @@ namespace UserControls
         {
             // Overflow in pixels; offset scales it by the scroll position, so with target 100,
             // Value 45 and Maximum 90 the offset is 50.
-            int target = _controlList.Sum(a => a.Height) + (_controlList.Count * 8) - panel1.Height;
+            int target = _controlList.Sum(a => a.Height) + (_controlList.Count + 1) * 3 - panel1.Height;
 
             if (target > 0)
             {

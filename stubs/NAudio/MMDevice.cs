@@ -13,7 +13,7 @@ namespace NAudio.CoreAudioApi
             this.DataFlow = dataFlow;
             this.ID = id;
             this.DeviceFriendlyName = friendlyName;
-            this.Properties = new PropertyStore(new object[] { id, friendlyName });
+            this.FriendlyName = friendlyName;
             this.AudioMeterInformation = meter;
             this.AudioSessionManager = sessionManager;
         }
@@ -24,7 +24,7 @@ namespace NAudio.CoreAudioApi
 
         public string DeviceFriendlyName { get; }
 
-        public PropertyStore Properties { get; }
+        public string FriendlyName { get; }
 
         /// <summary>
         /// The peak of a capture device; null on the render device.
@@ -35,34 +35,6 @@ namespace NAudio.CoreAudioApi
         /// The sessions of a render device; null on the capture device.
         /// </summary>
         public AudioSessionManager AudioSessionManager { get; }
-    }
-
-    /// <summary>
-    /// A device's properties by index: 0 its id, 1 its friendly name.
-    /// </summary>
-    public class PropertyStore
-    {
-        private readonly object[] values;
-
-        internal PropertyStore(object[] values)
-        {
-            this.values = values;
-        }
-
-        public PropVariant GetValue(int index)
-        {
-            return new PropVariant(this.values[index]);
-        }
-    }
-
-    public struct PropVariant
-    {
-        internal PropVariant(object value)
-        {
-            this.Value = value;
-        }
-
-        public object Value { get; }
     }
 
     /// <summary>

@@ -30,6 +30,18 @@ namespace SelviTec.Tests
             return new MouseEventArgs(MouseButtons.Left, 1, x, 5, 0);
         }
 
+        /// <summary>
+        /// The pid of a process that has already exited.
+        /// </summary>
+        private static int Exited()
+        {
+            using (System.Diagnostics.Process process = System.Diagnostics.Process.Start("true"))
+            {
+                process.WaitForExit();
+                return process.Id;
+            }
+        }
+
         private static void Slide(Control row, string name, int value)
         {
             TrackBar slider = Child<TrackBar>(row, name);
@@ -42,8 +54,8 @@ namespace SelviTec.Tests
         {
             using (StandIn audio = new StandIn())
             {
-                int[] pids = { audio.Start("sleep", "60"), audio.Start("tail", "-f /dev/null") };
-                audio.Write("mic 0.2", pids[0] + " 0.5", pids[1] + " 0.5");
+                int[] pids = { audio.Start("sleep", "60"), audio.Start("tail", "-f /dev/null"), Exited() };
+                audio.Write("mic 0.2", pids[0] + " 0.5", pids[1] + " 0.5", pids[2] + " 0.5");
                 Ducker ducker = new Ducker();
                 DuckerASC first = ducker.AudioSessions[0], second = ducker.AudioSessions[1];
                 TriggerList list = new TriggerList();
@@ -52,6 +64,8 @@ namespace SelviTec.Tests
                 list.addTrigger(new Trigger(second));
                 list.addTrigger(new Trigger(ducker.Mic));
                 Assert.Equal(3, list._controlList.Count);
+                list.addTrigger(new Trigger(ducker.AudioSessions[2]));
+                list.removeTrigger(ducker.AudioSessions[2]);
                 Assert.True(first.Trigger && ducker.Mic.Trigger);
 
                 Trigger row = (Trigger)list._controlList[0];
@@ -74,8 +88,8 @@ namespace SelviTec.Tests
         {
             using (StandIn audio = new StandIn())
             {
-                int[] pids = { audio.Start("sleep", "60"), audio.Start("tail", "-f /dev/null") };
-                audio.Write(pids[0] + " 0.5", pids[1] + " 0.5");
+                int[] pids = { audio.Start("sleep", "60"), audio.Start("tail", "-f /dev/null"), Exited() };
+                audio.Write(pids[0] + " 0.5", pids[1] + " 0.5", pids[2] + " 0.5");
                 Ducker ducker = new Ducker();
                 DuckerASC first = ducker.AudioSessions[0], second = ducker.AudioSessions[1];
                 TargetList list = new TargetList();
@@ -83,6 +97,8 @@ namespace SelviTec.Tests
                 list.addTarget(new Target(first));
                 list.addTarget(new Target(second));
                 Assert.Equal(2, list._controlList.Count);
+                list.addTarget(new Target(ducker.AudioSessions[2]));
+                list.removeTarget(ducker.AudioSessions[2]);
                 Assert.True(first.Target);
 
                 Target row = (Target)list._controlList[0];
@@ -140,6 +156,10 @@ namespace SelviTec.Tests
             Assert.Equal(Color.LightGray.ToArgb(), Drawn(PeakBar.BarType.NormalTarget).GetPixel(80, 5).ToArgb());
             Color gradient = Drawn(PeakBar.BarType.Threshold).GetPixel(55, 5);
             Assert.True(gradient.R > 0 && gradient.G > 0 && gradient.B == 0 && gradient != Color.Yellow);
+
+            bar.Width = 0;
+            bar.Width = 100;
+            Assert.Equal(Color.Green.ToArgb(), Drawn(PeakBar.BarType.Normal).GetPixel(20, 5).ToArgb());
         }
 
         [Fact]
@@ -174,7 +194,12 @@ namespace SelviTec.Tests
                 RotaryButton knob = new RotaryButton();
                 form.Controls.Add(knob);
                 form.Show();
+                Application.DoEvents();
+                Rectangle painted = Rectangle.Empty;
+                knob.Paint += (sender, e) => painted = Rectangle.Union(painted, e.ClipRectangle);
                 knob.Value = 300;
+                Application.DoEvents();
+                Assert.Equal(knob.ClientRectangle, painted);
                 int changed = -1;
                 knob.Changed += (sender, value) => changed = value;
 

@@ -108,15 +108,24 @@ namespace SelviTec.Tests
         {
             using (StandIn audio = new StandIn())
             {
-                int pid = audio.Start("sleep", "60");
-                audio.Write(pid + " 0.5 0.5");
+                int[] pids = Enumerable.Range(0, 5).Select(n => audio.Start("sleep", "60")).ToArray();
+                audio.Write(pids.Select(pid => pid + " 0.5 0.5").ToArray());
                 Ducker ducker = new Ducker();
-                DuckerASC session = ducker.AudioSessions.Single();
-                DuckerASC closed = null;
-                ducker.ProcessClosed += s => closed = s;
+                List<DuckerASC> sessions = ducker.AudioSessions.ToList();
+                int closed = 0;
+                ducker.ProcessClosed += s => Interlocked.Add(ref closed, sessions.Contains(s) ? 1 : 0);
 
-                System.Diagnostics.Process.GetProcessById(pid).Kill();
-                StandIn.WaitFor(() => closed == session);
+                // Each exit is noticed on another thread while the timer ticks.
+                foreach (int pid in pids)
+                {
+                    System.Diagnostics.Process.GetProcessById(pid).Kill();
+                }
+                System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+                while (closed < pids.Length && watch.ElapsedMilliseconds < 10000)
+                {
+                    ducker.Tick(50);
+                }
+                Assert.Equal(pids.Length, closed);
                 Assert.Empty(ducker.AudioSessions);
             }
         }
@@ -163,6 +172,7 @@ namespace SelviTec.Tests
                 settings.AddTemplate("t", SaveLoad.Templates(ducker.AudioSessions, ducker.Mic));
                 session.TriggerThreshold = 0.5f;
                 ducker.Mic.Threshold = 0.5f;
+                settings.TriggerPeakFilter = new PeakFilter(new float[] { 1, 1, 2 }, new float[] { 0, 0 });
 
                 ducker.Settings("t", settings);
 

@@ -284,10 +284,13 @@ namespace SelviTec.Tests
                     StandIn.WaitFor(() => Sources(form).Count == 3);
                     DuckerASC added = (DuckerASC)Sources(form)[2];
                     Assert.True(added.Trigger);
-                    Assert.Single(triggers._controlList);
+                    Trigger row = (Trigger)Assert.Single(triggers._controlList);
+                    bool onUiThread = false;
+                    row.Removed += sender => onUiThread = !row.InvokeRequired;
 
                     System.Diagnostics.Process.GetProcessById(second).Kill();
                     StandIn.WaitFor(() => Sources(form).Count == 2 && triggers._controlList.Count == 0);
+                    Assert.True(onUiThread);
                     form.Close();
                 }
             }

@@ -54,9 +54,9 @@ namespace SelviTec.Tests
         [Fact]
         public void TemplatesAreEqualWhenEveryPropertyIs()
         {
-            float[] coefficients = { 1 };
             TemplateDASC a = Template("a", true), b = Template("a", true);
-            a.InputCoefficients = b.InputCoefficients = coefficients;
+            a.InputCoefficients = new float[] { 1 };
+            b.InputCoefficients = new float[] { 1 };
             Assert.True(a == b);
             Assert.True(a.Equals((object)b));
             Assert.Equal(a.GetHashCode(), b.GetHashCode());
