@@ -30,7 +30,7 @@ namespace DuckerLibrary
         private float _levelAtDuck;
         private float _minVol;
         private bool _duckStarted;
-        private Process p;
+        private Process _process;
 
         public event MinMaxChangedEventHandler MinMaxChanged;
         public delegate void MinMaxChangedEventHandler(object sender);
@@ -86,13 +86,13 @@ namespace DuckerLibrary
             // opened; the session still works but no ProcessClosed will be raised for it.
             try
             {
-                p = Process.GetProcessById(this.ProcessID);
-                if (p != null)
+                _process = Process.GetProcessById(this.ProcessID);
+                if (_process != null)
                 {
                     // Exited is only raised once EnableRaisingEvents is set.
-                    p.EnableRaisingEvents = true;
-                    p.Exited += P_Exited;
-                    Logger.Log.AddEntry( p.ProcessName + " registered for process exited event." );
+                    _process.EnableRaisingEvents = true;
+                    _process.Exited += Process_Exited;
+                    Logger.Log.AddEntry( _process.ProcessName + " registered for process exited event." );
                 }
             }
             catch (Exception ex)
@@ -106,11 +106,11 @@ namespace DuckerLibrary
         /// the session is disposed last and _asc set to null, which every null-guarded member below
         /// relies on.
         /// </summary>
-        private void P_Exited(object sender, EventArgs e)
+        private void Process_Exited(object sender, EventArgs e)
         {
             Logger.Log.AddEntry(this.Name + " process exited.");
-            p.Exited -= P_Exited;
-            p.Dispose();
+            _process.Exited -= Process_Exited;
+            _process.Dispose();
             if (ProcessClosed != null) { ProcessClosed(this); }
             try
             {

@@ -108,12 +108,12 @@ namespace DuckerLibrary
         /// <returns></returns>
         public string TemplateName(List<TemplateDASC> listTemp)
         {
-            KeyValuePair<string, List<TemplateDASC>> templePair = TemplateDictionary.Where(a => ScrambledEquals(a.Value, listTemp)).FirstOrDefault();
+            KeyValuePair<string, List<TemplateDASC>> templatePair = TemplateDictionary.Where(a => ScrambledEquals(a.Value, listTemp)).FirstOrDefault();
             // FirstOrDefault on key/value pairs gives a null key when nothing matches, which is
             // mapped to "".
-            if (!string.IsNullOrEmpty(templePair.Key))
+            if (!string.IsNullOrEmpty(templatePair.Key))
             {
-                return templePair.Key;
+                return templatePair.Key;
             }
             return "";
         }

@@ -56,84 +56,84 @@ namespace DuckerLibrary {
         /// Captures the session's current settings. The coefficient arrays are stored as the same
         /// references the filter holds, not copies.
         /// </summary>
-        public TemplateDASC(DuckerASC _asc) {
-            DisplayName = _asc.ASC.DisplayName;
-            SessionIdentifier = _asc.ASC.GetSessionIdentifier;
+        public TemplateDASC(DuckerASC asc) {
+            DisplayName = asc.ASC.DisplayName;
+            SessionIdentifier = asc.ASC.GetSessionIdentifier;
             isMicrophone = false;
-            Trigger = _asc.Trigger;
-            Target = _asc.Target;
-            TriggerOn = _asc.TriggerOn;
-            TargetOn = _asc.TargetOn;
-            DefaultTarget = _asc.DefaultTarget;
-            DefaultTrigger = _asc.DefaultTrigger;
-            OriginalVolume = _asc.OriginalVolume;
-            DuckThreshold = _asc.DuckThreshold;
-            TriggerThreshold = _asc.TriggerThreshold;
-            MinVolume = _asc.MinVolume;
-            MaxVolume = _asc.MaxVolume;
-            Multiplier = _asc.Filter.Multiplier;
-            InputCoefficients = _asc.Filter.InputCoefficients;
-            OutputCoefficients = _asc.Filter.OutputCoefficients;
-            DF_DuckLevel = _asc.Function.DuckPercent;
-            DF_TotalLength = _asc.Function.Length;
-            DF_AttackLength = _asc.Function.AttackLength;
-            DF_SustainLength = _asc.Function.SustainLength;
-            DF_ReleaseLength = _asc.Function.ReleaseLength;
-            DF_AttackPower = _asc.Function.AttackPower;
-            DF_ReleasePower = _asc.Function.ReleasePower;
-            DF_AttackFormula = (int)_asc.Function.AttackFormula;
-            DF_ReleaseFormula = (int)_asc.Function.ReleaseFormula;
-            Peak_DuckLevel = _asc.PeakFunction.DuckPercent;
-            Peak_TotalLength = _asc.PeakFunction.Length;
-            Peak_AttackLength = _asc.PeakFunction.AttackLength;
-            Peak_SustainLength = _asc.PeakFunction.SustainLength;
-            Peak_ReleaseLength = _asc.PeakFunction.ReleaseLength;
-            Peak_AttackPower = _asc.PeakFunction.AttackPower;
-            Peak_ReleasePower = _asc.PeakFunction.ReleasePower;
-            Peak_AttackFormula = (int)_asc.PeakFunction.AttackFormula;
-            Peak_ReleaseFormula = (int)_asc.PeakFunction.ReleaseFormula;
+            Trigger = asc.Trigger;
+            Target = asc.Target;
+            TriggerOn = asc.TriggerOn;
+            TargetOn = asc.TargetOn;
+            DefaultTarget = asc.DefaultTarget;
+            DefaultTrigger = asc.DefaultTrigger;
+            OriginalVolume = asc.OriginalVolume;
+            DuckThreshold = asc.DuckThreshold;
+            TriggerThreshold = asc.TriggerThreshold;
+            MinVolume = asc.MinVolume;
+            MaxVolume = asc.MaxVolume;
+            Multiplier = asc.Filter.Multiplier;
+            InputCoefficients = asc.Filter.InputCoefficients;
+            OutputCoefficients = asc.Filter.OutputCoefficients;
+            DF_DuckLevel = asc.Function.DuckPercent;
+            DF_TotalLength = asc.Function.Length;
+            DF_AttackLength = asc.Function.AttackLength;
+            DF_SustainLength = asc.Function.SustainLength;
+            DF_ReleaseLength = asc.Function.ReleaseLength;
+            DF_AttackPower = asc.Function.AttackPower;
+            DF_ReleasePower = asc.Function.ReleasePower;
+            DF_AttackFormula = (int)asc.Function.AttackFormula;
+            DF_ReleaseFormula = (int)asc.Function.ReleaseFormula;
+            Peak_DuckLevel = asc.PeakFunction.DuckPercent;
+            Peak_TotalLength = asc.PeakFunction.Length;
+            Peak_AttackLength = asc.PeakFunction.AttackLength;
+            Peak_SustainLength = asc.PeakFunction.SustainLength;
+            Peak_ReleaseLength = asc.PeakFunction.ReleaseLength;
+            Peak_AttackPower = asc.PeakFunction.AttackPower;
+            Peak_ReleasePower = asc.PeakFunction.ReleasePower;
+            Peak_AttackFormula = (int)asc.PeakFunction.AttackFormula;
+            Peak_ReleaseFormula = (int)asc.PeakFunction.ReleaseFormula;
         }
 
         /// <summary>
         /// Microphones are never targets, so the target-only fields get fixed neutral values: full
         /// volume, DuckThreshold 1.0 and a 0 to 1 range.
         /// </summary>
-        public TemplateDASC(Microphone _mic) {
-            DisplayName = _mic.Name;
-            SessionIdentifier = _mic.Device.ID;
+        public TemplateDASC(Microphone mic) {
+            DisplayName = mic.Name;
+            SessionIdentifier = mic.Device.ID;
             isMicrophone = true;
-            Trigger = _mic.Trigger;
-            TriggerOn = _mic.TriggerOn;
+            Trigger = mic.Trigger;
+            TriggerOn = mic.TriggerOn;
             // TargetOn, DefaultTarget and the formula flags that are not set stay at their
             // defaults (false or 0), which still take part in equality.
             Target = false;
-            DefaultTrigger = _mic.DefaultTrigger;
+            DefaultTrigger = mic.DefaultTrigger;
             OriginalVolume = 1.0f;
             DuckThreshold = 1.0f;
-            TriggerThreshold = _mic.Threshold;
+            TriggerThreshold = mic.Threshold;
             MinVolume = 0.0f;
             MaxVolume = 1.0f;
-            Multiplier = _mic.Filter.Multiplier;
-            InputCoefficients = _mic.Filter.InputCoefficients;
-            OutputCoefficients = _mic.Filter.OutputCoefficients;
-            DF_DuckLevel = _mic.Function.DuckPercent;
-            DF_TotalLength = _mic.Function.Length;
-            DF_AttackLength = _mic.Function.AttackLength;
-            DF_SustainLength = _mic.Function.SustainLength;
-            DF_ReleaseLength = _mic.Function.ReleaseLength;
-            DF_AttackPower = _mic.Function.AttackPower;
-            DF_ReleasePower = _mic.Function.ReleasePower;
-            DF_AttackFormula = (int)_mic.Function.AttackFormula;
-            DF_ReleaseFormula = (int)_mic.Function.ReleaseFormula;
-            Peak_DuckLevel = _mic.PeakFunction.DuckPercent;
-            Peak_TotalLength = _mic.PeakFunction.Length;
-            Peak_AttackLength = _mic.PeakFunction.AttackLength;
-            Peak_SustainLength = _mic.PeakFunction.SustainLength;
-            Peak_ReleaseLength = _mic.PeakFunction.ReleaseLength;
-            Peak_AttackPower = _mic.PeakFunction.AttackPower;
-            Peak_ReleasePower = _mic.PeakFunction.ReleasePower;
-            Peak_AttackFormula = (int)_mic.PeakFunction.AttackFormula;
-            Peak_ReleaseFormula = (int)_mic.PeakFunction.ReleaseFormula;
+            Multiplier = mic.Filter.Multiplier;
+            InputCoefficients = mic.Filter.InputCoefficients;
+            OutputCoefficients = mic.Filter.OutputCoefficients;
+            DF_DuckLevel = mic.Function.DuckPercent;
+            DF_TotalLength = mic.Function.Length;
+            DF_AttackLength = mic.Function.AttackLength;
+            DF_SustainLength = mic.Function.SustainLength;
+            DF_ReleaseLength = mic.Function.ReleaseLength;
+            DF_AttackPower = mic.Function.AttackPower;
+            DF_ReleasePower = mic.Function.ReleasePower;
+            DF_AttackFormula = (int)mic.Function.AttackFormula;
+            DF_ReleaseFormula = (int)mic.Function.ReleaseFormula;
+            Peak_DuckLevel = mic.PeakFunction.DuckPercent;
+            Peak_TotalLength = mic.PeakFunction.Length;
+            Peak_AttackLength = mic.PeakFunction.AttackLength;
+            Peak_SustainLength = mic.PeakFunction.SustainLength;
+            Peak_ReleaseLength = mic.PeakFunction.ReleaseLength;
+            Peak_AttackPower = mic.PeakFunction.AttackPower;
+            Peak_ReleasePower = mic.PeakFunction.ReleasePower;
+            Peak_AttackFormula = (int)mic.PeakFunction.AttackFormula;
+            Peak_ReleaseFormula = (int)mic.PeakFunction.ReleaseFormula;
         }
 
         /// <summary>
@@ -174,11 +174,11 @@ namespace DuckerLibrary {
             if (Object.ReferenceEquals(obj, null)) {
                 return false;
             }
-            TemplateDASC asc = obj as TemplateDASC;
-            if (asc == null) {
+            TemplateDASC template = obj as TemplateDASC;
+            if (template == null) {
                 return false;
             } else {
-                return this.Equals(asc);
+                return this.Equals(template);
             }
         }
 

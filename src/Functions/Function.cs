@@ -12,11 +12,11 @@ namespace Functions {
         private float _startVal;
         private float _endVal;
         private float _length;
-        private Formula _f;
+        private Formula _formula;
         private float _power = 0.5f;
 
-        public Function(Formula f, float start, float end, float length, float power = 0.5f) {
-            _f = f;
+        public Function(Formula formula, float start, float end, float length, float power = 0.5f) {
+            _formula = formula;
             _startVal = start;
             _endVal = end;
             _length = length;
@@ -24,8 +24,8 @@ namespace Functions {
         }
 
         public Formula Type {
-            get { return _f; }
-            set { _f = value; }
+            get { return _formula; }
+            set { _formula = value; }
         }
 
         public float Start {
@@ -59,7 +59,7 @@ namespace Functions {
                 return _endVal;
             }
 
-            switch (_f) {
+            switch (_formula) {
                 case Formula.Line:
                     return LinearValue(val);
                 case Formula.Sine:

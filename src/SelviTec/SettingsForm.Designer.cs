@@ -16,7 +16,7 @@ namespace SelviTec
         private void InitializeComponent()
         {
             this.ApplyButton = new System.Windows.Forms.Button();
-            this.CancelButton = new System.Windows.Forms.Button();
+            this.CloseButton = new System.Windows.Forms.Button();
             this.verticalTabControl1 = new UserControls.VerticalTabControl();
             this.tabPage1 = new System.Windows.Forms.TabPage();
             this.templateSettings1 = new UserControls.TemplateSettings();
@@ -35,15 +35,15 @@ namespace SelviTec
             this.ApplyButton.UseVisualStyleBackColor = true;
             this.ApplyButton.MouseClick += new System.Windows.Forms.MouseEventHandler(this.ApplyButton_MouseClick);
             // 
-            // CancelButton
+            // CloseButton
             // 
-            this.CancelButton.Location = new System.Drawing.Point(482, 318);
-            this.CancelButton.Name = "CancelButton";
-            this.CancelButton.Size = new System.Drawing.Size(75, 23);
-            this.CancelButton.TabIndex = 3;
-            this.CancelButton.Text = "Close";
-            this.CancelButton.UseVisualStyleBackColor = true;
-            this.CancelButton.Click += new System.EventHandler(this.CancelButton_Click);
+            this.CloseButton.Location = new System.Drawing.Point(482, 318);
+            this.CloseButton.Name = "CloseButton";
+            this.CloseButton.Size = new System.Drawing.Size(75, 23);
+            this.CloseButton.TabIndex = 3;
+            this.CloseButton.Text = "Close";
+            this.CloseButton.UseVisualStyleBackColor = true;
+            this.CloseButton.Click += new System.EventHandler(this.CloseButton_Click);
             // 
             // verticalTabControl1
             // 
@@ -96,7 +96,7 @@ namespace SelviTec
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(569, 353);
             this.Controls.Add(this.verticalTabControl1);
-            this.Controls.Add(this.CancelButton);
+            this.Controls.Add(this.CloseButton);
             this.Controls.Add(this.ApplyButton);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
             this.MaximizeBox = false;
@@ -112,7 +112,7 @@ namespace SelviTec
         }
 
         private System.Windows.Forms.Button ApplyButton;
-        private System.Windows.Forms.Button CancelButton;
+        private System.Windows.Forms.Button CloseButton;
         private UserControls.VerticalTabControl verticalTabControl1;
         private System.Windows.Forms.TabPage tabPage1;
         private System.Windows.Forms.TabPage tabPage2;

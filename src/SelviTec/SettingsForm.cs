@@ -10,13 +10,13 @@ namespace SelviTec
         public event ApplyChangesEventHandler ApplyChanges;
         public Settings DefaultSettings { get; set; }
 
-        public SettingsForm(Settings _set)
+        public SettingsForm(Settings set)
         {
             InitializeComponent();
             // DialogResult starts as None and only the Apply button sets it to OK, so a caller can
             // tell an applied close from a plain Close.
             DialogResult = DialogResult.None;
-            DefaultSettings = _set;
+            DefaultSettings = set;
         }
 
         private void SettingsForm_Load(object sender, EventArgs e)
@@ -33,7 +33,7 @@ namespace SelviTec
             }
         }
 
-        private void CancelButton_Click(object sender, EventArgs e)
+        private void CloseButton_Click(object sender, EventArgs e)
         {
             this.Close();
         }

@@ -31,7 +31,7 @@ namespace UserControls
         /// </summary>
         private float _maxVal;
 
-        private Bitmap b;
+        private Bitmap bitmap;
         private int lim;
         private Rectangle rect;
         private Graphics g;
@@ -91,8 +91,8 @@ namespace UserControls
             this.pictureBox1.Height = this.Height;
             // Draw renders into this bitmap through g. Both depend on the current size and are
             // rebuilt in PeakBar_Resize.
-            this.b = new Bitmap(this.Width, this.Height);
-            this.g = Graphics.FromImage(b);
+            this.bitmap = new Bitmap(this.Width, this.Height);
+            this.g = Graphics.FromImage(this.bitmap);
             this.g.SmoothingMode = SmoothingMode.AntiAlias;
 
             // Linear Gradient Brush Definitions
@@ -130,7 +130,7 @@ namespace UserControls
         {
             this.pictureBox1.Dispose();
 
-            this.b.Dispose();
+            this.bitmap.Dispose();
 
             this.volumeBrush.Dispose();
             this.back.Dispose();
@@ -350,7 +350,7 @@ namespace UserControls
             }
 
 
-            this.pictureBox1.Image = this.b;
+            this.pictureBox1.Image = this.bitmap;
         }
         #endregion
         #region Event Handlers
@@ -448,9 +448,9 @@ namespace UserControls
             }
             this.g?.Dispose();
             this.pictureBox1.Image = null;
-            this.b?.Dispose();
-            this.b = new Bitmap(this.Width, this.Height);
-            this.g = Graphics.FromImage(b);
+            this.bitmap?.Dispose();
+            this.bitmap = new Bitmap(this.Width, this.Height);
+            this.g = Graphics.FromImage(this.bitmap);
             this.g.SmoothingMode = SmoothingMode.AntiAlias;
             this._gradientBrush?.Dispose();
             this._tripleGradientBrush?.Dispose();

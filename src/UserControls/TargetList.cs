@@ -42,7 +42,7 @@ namespace UserControls
                 _controlList.Add(t);
                 CheckScrollBarVisibility();
                 CheckControlWidth();
-                drawTriggers();
+                drawControls();
             }
         }
 
@@ -55,7 +55,7 @@ namespace UserControls
 
             CheckScrollBarVisibility();
             CheckControlWidth();
-            drawTriggers();
+            drawControls();
         }
 
         /// <summary>
@@ -69,7 +69,7 @@ namespace UserControls
             _controlList.Remove(sender as Target);
             CheckScrollBarVisibility();
             CheckControlWidth();
-            drawTriggers();
+            drawControls();
         }
     }
 }

@@ -94,7 +94,7 @@ namespace UserControls
             this.noFocusTrackBar1.TabStop = false;
             this.noFocusTrackBar1.TickFrequency = 0;
             this.noFocusTrackBar1.TickStyle = System.Windows.Forms.TickStyle.TopLeft;
-            this.noFocusTrackBar1.Scroll += new System.EventHandler(this.trackBar1_ValueChanged);
+            this.noFocusTrackBar1.Scroll += new System.EventHandler(this.noFocusTrackBar1_Scroll);
             // 
             // Trigger
             // 

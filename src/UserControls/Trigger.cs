@@ -52,11 +52,11 @@ namespace UserControls
         /// <summary>
         /// Microphone rows have no process, so they get no ProcessClosed hook and use a fixed icon.
         /// </summary>
-        public Trigger(Microphone asc)
+        public Trigger(Microphone mic)
         {
             InitializeComponent();
 
-            _mic = asc;
+            _mic = mic;
             _mic.Trigger = true;
             onOffButton1.IsOn = _mic.TriggerOn;
 
@@ -162,9 +162,9 @@ namespace UserControls
         }
 
         /// <summary>
-        /// Wired to Scroll, not ValueChanged, so only user moves write back; value 300 stores 0.3.
+        /// Only user moves write back; value 300 stores 0.3.
         /// </summary>
-        private void trackBar1_ValueChanged(object sender, EventArgs e)
+        private void noFocusTrackBar1_Scroll(object sender, EventArgs e)
         {
             if (_asc != null)
                 _asc.TriggerThreshold = (float)(noFocusTrackBar1.Value / 1000.0);

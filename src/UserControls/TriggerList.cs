@@ -37,7 +37,7 @@ namespace UserControls
                 _controlList.Add(t);
                 CheckScrollBarVisibility();
                 CheckControlWidth();
-                drawTriggers();
+                drawControls();
             }
         }
 
@@ -50,18 +50,18 @@ namespace UserControls
 
             CheckScrollBarVisibility();
             CheckControlWidth();
-            drawTriggers();
+            drawControls();
         }
 
-        public void removeTrigger(Microphone dasc)
+        public void removeTrigger(Microphone mic)
         {
-            _controlList.RemoveAll(a => (a as Trigger).Identifier == dasc.Identifier);
+            _controlList.RemoveAll(a => (a as Trigger).Identifier == mic.Identifier);
 
             Logger.Log.AddEntry("Trigger removed.");
 
             CheckScrollBarVisibility();
             CheckControlWidth();
-            drawTriggers();
+            drawControls();
         }
 
         /// <summary>
@@ -76,7 +76,7 @@ namespace UserControls
 
             CheckScrollBarVisibility();
             CheckControlWidth();
-            drawTriggers();
+            drawControls();
         }
     }
 }

@@ -41,7 +41,7 @@ namespace UserControls
             _controlList.Clear();
             CheckScrollBarVisibility();
             CheckControlWidth();
-            drawTriggers();
+            drawControls();
         }
 
         // Create a List object
@@ -59,8 +59,8 @@ namespace UserControls
         /// </summary>
         int offset = 0;
 
-        // Draw triggers
-        internal void drawTriggers()
+        // Draw controls
+        internal void drawControls()
         {
             // Both branches run the same layout; the Invoke branch only moves it onto the UI
             // thread.
@@ -208,7 +208,7 @@ namespace UserControls
             }
             else offset = 0;
 
-            drawTriggers();
+            drawControls();
         }
 
         private void UserControlList_Resize(object sender, EventArgs e)

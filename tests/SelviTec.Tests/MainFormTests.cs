@@ -207,7 +207,7 @@ namespace SelviTec.Tests
                     {
                         TemplateSettings list = Child<TemplateSettings>(dialog, "templateSettings1");
                         Child<ListBox>(list, "templateListBox").SelectedItem = "one";
-                        Click(list.ParentForm, "CancelButton");
+                        Click(list.ParentForm, "CloseButton");
                     }, () => Click(form, "settingsButton"));
                     Assert.Equal(2, templates.Items.Count);
                     Assert.True(form.Enabled);
