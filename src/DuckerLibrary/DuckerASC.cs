@@ -142,8 +142,7 @@ namespace DuckerLibrary
 
         public TemplateDASC GetTemplate()
         {
-            TemplateDASC temp = new TemplateDASC(this);
-            return temp;
+            return new TemplateDASC(this);
         }
 
         public DuckFunction Function
@@ -351,7 +350,7 @@ namespace DuckerLibrary
                 if (DateTime.Now < (this._foStarted + new TimeSpan(0, 0, 0, 0, (int)(this._dfTarget.Max(a => a.AttackLength) * this._dfTarget.Max(a => a.Length)))) && this._lastDuck > DateTime.MinValue)
                 {
                     var avgDuckValue = this._dfTarget.Average(a => a.DuckPercent);
-                    var targetLevel = (float)(Math.Min(this._levelOrig, this._maxVol) * avgDuckValue);
+                    var targetLevel = Math.Min(this._levelOrig, this._maxVol) * avgDuckValue;
                     var rawDelta = this._levelAtDuck - targetLevel;
                     // Elapsed time is normalised by the longest Length; for example 300 ms elapsed
                     // with Length 1000 gives 0.3.
@@ -372,12 +371,12 @@ namespace DuckerLibrary
                     this._duckStarted = false;
                     // Past the attack the volume follows the curve scaled by the original level,
                     // capped by the max volume.
-                    this.Volume = this.Limit((float)CalculateValueAt((float)((DateTime.Now - this._foStarted).TotalMilliseconds / (this._dfTarget.Max(a => a.Length)))) * (Math.Min(this._levelOrig, this._maxVol)));
+                    this.Volume = this.Limit(CalculateValueAt((float)((DateTime.Now - this._foStarted).TotalMilliseconds / (this._dfTarget.Max(a => a.Length)))) * (Math.Min(this._levelOrig, this._maxVol)));
                     this._levelCur = this.Volume;
                 }
                 else
                 {
-                    this.Volume = this.Limit((float)Math.Min(this._levelOrig, this._maxVol));
+                    this.Volume = this.Limit(Math.Min(this._levelOrig, this._maxVol));
                     this._levelCur = this.Volume;
                     this._duckStarted = false;
                 }

@@ -70,9 +70,7 @@ namespace DuckerLibrary
                 _peakFunction.PeakDefaults();
 
                 // One input weight of 1 and one output weight of 0 make a pass-through filter.
-                float[] inputs = { 1 };
-                float[] outputs = { 0 };
-                _filter = new PeakFilter(inputs, outputs, 1);     
+                _filter = new PeakFilter(new float[] { 1 }, new float[] { 0 }, 1);     
                 TriggerOn = true;           
             }
         }

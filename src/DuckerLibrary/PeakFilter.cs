@@ -64,18 +64,16 @@ namespace DuckerLibrary
             }
             set
             {
-                float[] newValue = value;
-                // The weights are scaled to sum to 1, and the caller's array is changed in place
-                // because newValue is the same array; a sum of 0 is left unscaled to avoid
-                // dividing by zero.
+                // The weights are scaled to sum to 1 in the caller's array itself; a sum of 0 is
+                // left unscaled to avoid dividing by zero.
                 float sum = value.Sum();
                 if (sum == 0)
                     sum = 1;
                 for (int n = 0; n < value.Length; n++)
                 {
-                    newValue[n] = value[n] / sum;
+                    value[n] = value[n] / sum;
                 }
-                _inputCoefficients = newValue;
+                _inputCoefficients = value;
                 // Setting coefficients resets the input history to zeros of the matching length.
                 Inputs = new float[_inputCoefficients.Length];
             }

@@ -199,7 +199,7 @@ namespace UserControls
                     this.rect.Height = this.Height + 1;
                     this.g.FillRectangle(Brushes.Red, this.rect);
 
-                    this.rect.X = (int)(this.lim);
+                    this.rect.X = this.lim;
                     this.rect.Y = -1;
                     this.rect.Width = this.Width;
                     this.rect.Height = this.Height + 1;
@@ -360,11 +360,11 @@ namespace UserControls
             {
                 // A press within 0.1 of the width grabs a handle, e.g. 30 px on a 300 px control.
                 // The lower handle is tested first, so it wins when both are in reach.
-                if (Math.Abs(((float)e.Location.X / (float)this.Width) - this._limMin) < .1f)
+                if (Math.Abs(((float)e.Location.X / this.Width) - this._limMin) < .1f)
                 {
                     this.draggingMin = true;
                 }
-                else if (Math.Abs(((float)e.Location.X / (float)this.Width) - this._limMax) < .1f)
+                else if (Math.Abs(((float)e.Location.X / this.Width) - this._limMax) < .1f)
                 {
                     this.draggingMax = true;
                 }
@@ -383,12 +383,12 @@ namespace UserControls
         /// </summary>
         private void pictureBox1_MouseMove(object sender, MouseEventArgs e)
         {
-            if (Math.Abs(((float)e.Location.X / (float)this.Width) - this._limMin) < .1f)
+            if (Math.Abs(((float)e.Location.X / this.Width) - this._limMin) < .1f)
             {
                 this.mouseoverMin = true;
                 this.mouseoverMax = false;
             }
-            else if (Math.Abs(((float)e.Location.X / (float)this.Width) - this._limMax) < .1f)
+            else if (Math.Abs(((float)e.Location.X / this.Width) - this._limMax) < .1f)
             {
                 this.mouseoverMax = true;
                 this.mouseoverMin = false;
@@ -403,7 +403,7 @@ namespace UserControls
             {
                 // Clamped to 0..1. Dragging the lower handle past the upper one pushes the upper
                 // one along, keeping Min <= Max.
-                this._limMin = (float)Math.Max(Math.Min((float)e.Location.X / (float)this.Width, 1), 0);
+                this._limMin = Math.Max(Math.Min((float)e.Location.X / this.Width, 1), 0);
                 if (this._limMin > this._limMax)
                 {
                     this._limMax = this._limMin;
@@ -417,7 +417,7 @@ namespace UserControls
             if (this.draggingMax == true)
             {
                 // Same rule the other way: dragging below Min pulls Min down with it.
-                this._limMax = (float)Math.Max(Math.Min((float)e.Location.X / (float)this.Width, 1), 0);
+                this._limMax = Math.Max(Math.Min((float)e.Location.X / this.Width, 1), 0);
                 if (this._limMax < this._limMin)
                 {
                     this._limMin = this._limMax;

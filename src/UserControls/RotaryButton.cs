@@ -279,9 +279,7 @@ namespace UserControls
 
 
             double angle = Math.Atan2(vectorFrom0.Y, vectorFrom0.X) - Math.Atan2(xAxisVectorPositive.Y, xAxisVectorPositive.X);
-            double angleInDegrees = (360.0 * angle / (2 * Math.PI));
-
-            return angleInDegrees;
+            return 360.0 * angle / (2 * Math.PI);
         }
 
         public void SetText(string txt)
@@ -325,7 +323,7 @@ namespace UserControls
         /// <returns></returns>
         private Bitmap DrawBitmap()
         {
-            var b = new Bitmap((this.ClientRectangle.Width - 0) * 8, (this.ClientRectangle.Height - 0) * 8);
+            var b = new Bitmap(this.ClientRectangle.Width * 8, this.ClientRectangle.Height * 8);
             using (Graphics g = Graphics.FromImage(b)) // FromImage means the graphics object will draw pixels to the bitmap passed in here- not to the screen.
             {
                 g.SmoothingMode = SmoothingMode.AntiAlias;
@@ -336,16 +334,16 @@ namespace UserControls
                 int d = b.Width - 6; // diameter; -6 to prevent the bottom-right edge of the badge from getting cut off.
                 int d2 = b.Height - 6; // [from "Jump to Changed Value" example] diameter; for vertical sliders
                 // draw the shape of the dial (background; edge is always in same place)
-                g.FillPie(Brushes.DimGray, new Rectangle(0, 0, d, d2), (float)135, (float)270);
+                g.FillPie(Brushes.DimGray, new Rectangle(0, 0, d, d2), 135, 270);
                 // draw a line that points to the value
-                g.FillPie(Brushes.Blue, new Rectangle(0, 0, d, d2), (float)135, (float)(((int)this._angle) - 45));
+                g.FillPie(Brushes.Blue, new Rectangle(0, 0, d, d2), 135, (int)this._angle - 45);
 
                 // draw a center bulge to give the appearance of pressure
                 float ceHeight = (float)((0.08) * d); // center ellipse height
-                float cr = (float)(0.28) * d; // center circle radius
-                float cx = (float)(d / 2); // center x
-                float cy = (float)(0); // center y
-                float cx2 = (float)(d / 2); // center of dial x
+                float cr = 0.28f * d; // center circle radius
+                float cx = d / 2; // center x
+                float cy = 0; // center y
+                float cx2 = d / 2; // center of dial x
                 float cy2 = d2; // center of dial y
                 // The outer disc shades from the bottom centre to the top and the inner disc the
                 // other way, giving a raised look.
@@ -355,7 +353,7 @@ namespace UserControls
                 }
                 using (var middleGradient = new LinearGradientBrush(new System.Drawing.PointF(cx, cy), new System.Drawing.PointF(cx2, cy2), Color.FromArgb(70, 70, 70), Color.FromArgb(250, 250, 250)))
                 {
-                    g.FillEllipse(middleGradient, new RectangleF((float)(d / 2 - cr), (float)(d2 / 2 - cr), (float)((2) * cr), (float)((2) * cr)));
+                    g.FillEllipse(middleGradient, new RectangleF(d / 2 - cr, d2 / 2 - cr, 2 * cr, 2 * cr));
                 }
                 // Indicator dot on radius cr at angle + 90 degrees, so 45 lies lower left and 315
                 // lower right, matching the pie. Offset by half its size so it is centred.

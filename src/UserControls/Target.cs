@@ -114,7 +114,7 @@ namespace UserControls
         private void trackBar1_Scroll(object sender, EventArgs e)
         {
             // Inverse of the constructor mapping: value 250 of 1000 stores 0.25.
-            _asc.DuckThreshold = ((float)trackBar1.Value / (float)trackBar1.Maximum);
+            _asc.DuckThreshold = (float)trackBar1.Value / trackBar1.Maximum;
         }
 
         private void Target_Resize(object sender, EventArgs e)

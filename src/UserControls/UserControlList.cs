@@ -204,7 +204,7 @@ namespace UserControls
 
             if (target > 0)
             {
-                offset = (int)((double)target * (double)vScrollBar1.Value / (double)vScrollBar1.Maximum);
+                offset = (int)((double)target * vScrollBar1.Value / vScrollBar1.Maximum);
             }
             else offset = 0;
 
