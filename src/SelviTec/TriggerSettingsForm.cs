@@ -1,10 +1,11 @@
 using System.Windows.Forms;
 using DuckerLibrary;
+using UserControls;
 
 namespace SelviTec
 {
     /// <summary>
-    /// Rotary knobs for a trigger's duck curve; each knob's 0..1000 is 0..1 of its value and is
+    /// Rotary knobs for a trigger's duck curve; each knob's 0..MaxValue is 0..1 of its value and is
     /// written to the curve as the knob turns.
     /// </summary>
     public partial class TriggerSettingsForm : Form
@@ -19,30 +20,30 @@ namespace SelviTec
             InitializeComponent();
             this.function = source is DuckerASC session ? session.Function : ((Microphone)source).Function;
             this.Text = source + " duck curve";
-            this.duckPercentKnob.Value = (int)(this.function.DuckPercent * 1000);
-            this.attackKnob.Value = (int)(this.function.AttackLength * 1000);
-            this.sustainKnob.Value = (int)(this.function.SustainLength * 1000);
-            this.releaseKnob.Value = (int)(this.function.ReleaseLength * 1000);
+            this.duckPercentKnob.Value = (int)(this.function.DuckPercent * RotaryButton.MaxValue);
+            this.attackKnob.Value = (int)(this.function.AttackLength * RotaryButton.MaxValue);
+            this.sustainKnob.Value = (int)(this.function.SustainLength * RotaryButton.MaxValue);
+            this.releaseKnob.Value = (int)(this.function.ReleaseLength * RotaryButton.MaxValue);
         }
 
         private void duckPercentKnob_Changed(object sender, int value)
         {
-            this.function.DuckPercent = value / 1000f;
+            this.function.DuckPercent = (float)value / RotaryButton.MaxValue;
         }
 
         private void attackKnob_Changed(object sender, int value)
         {
-            this.function.AttackLength = value / 1000f;
+            this.function.AttackLength = (float)value / RotaryButton.MaxValue;
         }
 
         private void sustainKnob_Changed(object sender, int value)
         {
-            this.function.SustainLength = value / 1000f;
+            this.function.SustainLength = (float)value / RotaryButton.MaxValue;
         }
 
         private void releaseKnob_Changed(object sender, int value)
         {
-            this.function.ReleaseLength = value / 1000f;
+            this.function.ReleaseLength = (float)value / RotaryButton.MaxValue;
         }
     }
 }

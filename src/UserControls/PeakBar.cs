@@ -309,7 +309,7 @@ namespace UserControls
              *  records how high the sound meter has reached
              * 
              */
-            if (this.type != 2)
+            if (this.Type != BarType.NormalTarget)
             {
                 // The marker jumps up once the level reaches its next decayed position, and the
                 // decay step resets. Otherwise it keeps falling.

@@ -24,7 +24,7 @@ namespace UserControls
 
         // current angle
         private double _angle = 0;
-        // min angle value
+        // min value
         private int _minValue = 0;
         // midle of the control
         private Point _origin;
@@ -143,7 +143,7 @@ namespace UserControls
 
             if (this._angle >= 45 && this._angle <= 315)
             {
-                this._value = (int)(1000 * (this._angle - 45) / (270));
+                this._value = (int)(MaxValue * (this._angle - 45) / 270);
             }
             else if (this._angle <= 45)
             {
@@ -161,7 +161,7 @@ namespace UserControls
         private void CalculateAngle()
         {
             // Inverse mapping: 0 gives 45 degrees, 500 gives 180 and 1000 gives 315.
-            this._angle = 45 + (this._value * 270.0 / 1000.0);
+            this._angle = 45 + (this._value * 270.0 / MaxValue);
         }
 
         private void UpDownControl()
@@ -170,7 +170,7 @@ namespace UserControls
             int deltaY = this._origin.Y - mousePos.Y;
             // Measured from the press point, upward movement raises the value 5 per pixel, so 200
             // px covers the full range. E.g. 40 px up from 500 gives 700. Clamped to 0..1000.
-            this._value = Math.Min(Math.Max(this._originalValue + (deltaY * 5), 0), 1000);
+            this._value = Math.Min(Math.Max(this._originalValue + (deltaY * 5), this._minValue), MaxValue);
         }
 
         /// <summary>
@@ -357,8 +357,8 @@ namespace UserControls
                 }
                 // Indicator dot on radius cr at angle + 90 degrees, so 45 lies lower left and 315
                 // lower right, matching the pie. Offset by half its size so it is centred.
-                cx = (float)((d / 2f) + (cr * Math.Cos(6.28318530717959 * (this._angle + 90) / 360)) - (ceHeight / 2));
-                cy = (float)((d2 / 2f) + (cr * Math.Sin(6.28318530717959 * (this._angle + 90) / 360)) - (ceHeight / 2));
+                cx = (float)((d / 2f) + (cr * Math.Cos(2 * Math.PI * (this._angle + 90) / 360)) - (ceHeight / 2));
+                cy = (float)((d2 / 2f) + (cr * Math.Sin(2 * Math.PI * (this._angle + 90) / 360)) - (ceHeight / 2));
                 g.FillEllipse(Brushes.Blue, cx, cy, ceHeight, ceHeight);
             }
             return b;

@@ -38,9 +38,9 @@ namespace UserControls
 
             label1.Text = _asc.Name;
 
-            // Thresholds are held as fractions scaled by 1000 to match the track bar range, so 0.3
+            // Thresholds are held as fractions scaled by the track bar's Maximum of 1000, so 0.3
             // gives value 300.
-            noFocusTrackBar1.Value = (int)(_asc.TriggerThreshold * 1000);
+            noFocusTrackBar1.Value = (int)(_asc.TriggerThreshold * noFocusTrackBar1.Maximum);
 
             peakBar1.Type = PeakBar.BarType.Threshold;
 
@@ -62,7 +62,7 @@ namespace UserControls
 
             label1.Text = _mic.Name;
 
-            noFocusTrackBar1.Value = (int)(_mic.Threshold * 1000);
+            noFocusTrackBar1.Value = (int)(_mic.Threshold * noFocusTrackBar1.Maximum);
 
             peakBar1.Type = PeakBar.BarType.Threshold;
 
@@ -167,10 +167,10 @@ namespace UserControls
         private void noFocusTrackBar1_Scroll(object sender, EventArgs e)
         {
             if (_asc != null)
-                _asc.TriggerThreshold = (float)(noFocusTrackBar1.Value / 1000.0);
+                _asc.TriggerThreshold = (float)noFocusTrackBar1.Value / noFocusTrackBar1.Maximum;
             else
             if (_mic != null)
-                _mic.Threshold = (float)(noFocusTrackBar1.Value / 1000.0);
+                _mic.Threshold = (float)noFocusTrackBar1.Value / noFocusTrackBar1.Maximum;
         }
 
         public object Source
